@@ -1,0 +1,103 @@
+// The host's part: starts the game in the first scene, feeds input as a player would and prints what the game shows.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Game
+{
+  static int printedShown;
+
+  /// <summary>A fresh start of the program: saved data in dataPath, the scenes registered, the first scene loaded.</summary>
+  public static void Start(string dataPath)
+  {
+    Host.Reset(dataPath);
+    I2.Loc.LocalizationManager.Reset();
+    Prime31.GoogleIAB.Reset();
+    Prime31.PlayGameServices.Reset();
+    printedShown = 0;
+    Scenes.Register();
+    Host.LoadFirstScene();
+  }
+
+  /// <summary>The screen point where the camera that sees the object's layer shows it.</summary>
+  public static Vector2 ScreenPoint(GameObject target)
+  {
+    Camera cam = target.layer == SceneContext.UILayer
+      ? UnityEngine.Object.FindObjectsOfType<MenuInput>().Select(m => (Camera)Host.GetField(m, "UICamera")).FirstOrDefault()
+      : Camera.main;
+    Collider c = target.GetComponent<Collider>();
+    Vector3 v = cam.WorldToViewportPoint(c != null ? c.bounds.center : target.transform.position);
+    return new Vector2(v.x * Screen.width, v.y * Screen.height);
+  }
+
+  /// <summary>A click on the named object's place on screen, then the frames in which the game reads it.</summary>
+  public static bool Tap(string name)
+  {
+    GameObject go = GameObject.Find(name);
+    if (go == null) return false;
+    Host.Click(ScreenPoint(go));
+    Host.Run(2);
+    return true;
+  }
+
+  public static string State()
+  {
+    var s = new StringBuilder();
+    s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+    foreach (TextMeshPro t in UnityEngine.Object.FindObjectsOfType<TextMeshPro>().Where(t => t.enabled))
+      s.AppendLine("text " + t.gameObject.name + ": " + t.text);
+    if (CurrentScore.Instance) s.AppendLine("score: " + CurrentScore.Instance.Score);
+    if (CurrentDistance.Instance) s.AppendLine("distance: " + CurrentDistance.Instance.Distance.ToString("0.00"));
+    EnergyBar bar = UnityEngine.Object.FindObjectOfType<EnergyBar>();
+    if (bar) s.AppendLine("energy: " + ((Vector3)Host.GetField(bar, "energy")).x.ToString("0.00"));
+    if (TotalHearts.Instance) s.AppendLine("hearts: " + TotalHearts.Instance.TotalHeartsValue);
+    s.AppendLine("saved: " + string.Join(", ", PlayerPrefs.All.Select(p => p.Key + "=" + p.Value)));
+    foreach (string line in Host.Printed.Skip(printedShown)) s.AppendLine("printed: " + line);
+    printedShown = Host.Printed.Count;
+    return s.ToString();
+  }
+
+  /// <summary>One typed command; returns false on quit.</summary>
+  public static bool Command(string line)
+  {
+    string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+    if (w.Length == 0) return true;
+    string rest = string.Join(" ", w.Skip(1));
+    try
+    {
+      switch (w[0])
+      {
+        case "run": Host.Run(w.Length > 1 ? int.Parse(w[1]) : 1); break;
+        case "seconds": Host.RunSeconds(float.Parse(w[1])); break;
+        case "hold": Host.SetKey(Enum.Parse<KeyCode>(w[1], true), true); break;
+        case "release": Host.SetKey(Enum.Parse<KeyCode>(w[1], true), false); break;
+        case "click": Host.Click(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); Host.Run(2); break;
+        case "tap": if (!Tap(rest)) Console.WriteLine("no active object named '" + rest + "'"); break;
+        case "touch":
+          Host.SetTouches(new Touch { fingerId = 0, position = new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase = TouchPhase.Began });
+          break;
+        case "untouch": Host.SetTouches(); break;
+        case "send":
+          {
+            string[] parts = rest.Split('.', 2);
+            GameObject go = GameObject.Find(parts[0]);
+            if (go == null || parts.Length < 2) Console.WriteLine("usage: send OBJECT.Method (active object names only)");
+            else go.SendMessage(parts[1]);
+            break;
+          }
+        case "state": Console.Write(State()); break;
+        case "quit": return false;
+        default: Console.WriteLine("unknown command '" + w[0] + "' (run N, seconds S, hold KEY, release KEY, click X Y, tap NAME, touch X Y, untouch, send OBJECT.Method, state, quit)"); break;
+      }
+    }
+    catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+    {
+      Console.WriteLine("bad command '" + line.Trim() + "': " + e.Message);
+    }
+    return true;
+  }
+}
