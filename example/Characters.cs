@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Characters
 {
-  public const int TouchPlaneLayer = 12;
+  const int TouchPlaneLayer = 12;
 
   public static readonly Character[] All =
   {
@@ -77,6 +77,7 @@ public static class Characters
     foreach (StreetBlock block in ctx.Street.GetComponentsInChildren<StreetBlock>())
       Art.Add<PooledObjectSpawner>(Art.Object("Ramp Spawner", block.transform, 0f, 0f, 6f), "PooledObjects", pool);
     Art.Set(ctx.PlayerScript, "DeliveryAudioClip", Art.Clip("Skate Pop"));
+    NoStops();
     // The trick clips end in ResetAnimation.
     ctx.Player.GetComponent<Animator>().AddEvent("Trick", "ResetAnimation", 0.6f);
   }
@@ -85,6 +86,7 @@ public static class Characters
   /// <summary>A car driven by the computer ahead of the player that the player scores on.</summary>
   static GameObject RobbersCar(string name)
   {
+    NoStops();
     return Car<Robbers>(name, 2f, "MaxSpeed", 12f, "MinSpeed", 8f, "IncreaseSpeedDistance", 2f, "DecreaseSpeedDistance", 8f,
       "CrashFlash", Flash(), "playerHitAudioClip", Art.Clip("Robbers Hit")).gameObject;
   }
@@ -169,6 +171,7 @@ public static class Characters
   static void Goat(SceneContext ctx)
   {
     Rampage(ctx);
+    // The goat's own mesh is the flipbook.
     Art.Visual(ctx.Player, 1f, 1.2f, 1.6f);
     Art.Set(ctx.PlayerScript, "AnimationFrames", Art.Meshes("Goat Run", 4, 1.2f), "GoatScream", Art.Clip("Goat Scream"));
     GameObject head = Part(ctx.Player, "GoatHead", 0f, 0.9f, 1f, 0.5f, 0.5f, 0.6f);
@@ -228,7 +231,7 @@ public static class Characters
   }
 
   // ---- shared parts
-  /// <summary>Distance characters make no deliveries: their scenes have no destination boxes.</summary>
+  /// <summary>Characters scored by distance, hits or tricks make no deliveries: their scenes have no destination boxes.</summary>
   static void NoStops() { GameObject.Find("DestinationBoxSpawner").SetActive(false); }
 
   static void Wheels<T>(GameObject player, float speed) where T : Component

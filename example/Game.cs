@@ -55,6 +55,9 @@ public static class Game
     EnergyBar bar = UnityEngine.Object.FindObjectOfType<EnergyBar>();
     if (bar) s.AppendLine("energy: " + ((Vector3)Host.GetField(bar, "energy")).x.ToString("0.00"));
     if (TotalHearts.Instance) s.AppendLine("hearts: " + TotalHearts.Instance.TotalHeartsValue);
+    GameObject car = GameObject.FindGameObjectWithTag("Player");
+    if (car) s.AppendLine("car: " + car.transform.position);
+    foreach (DestinationBox box in UnityEngine.Object.FindObjectsOfType<DestinationBox>()) s.AppendLine("destination box: " + box.transform.position);
     s.AppendLine("saved: " + string.Join(", ", PlayerPrefs.All.Select(p => p.Key + "=" + p.Value)));
     foreach (string line in Host.Printed.Skip(printedShown)) s.AppendLine("printed: " + line);
     printedShown = Host.Printed.Count;
@@ -74,8 +77,9 @@ public static class Game
         case "run": Host.Run(w.Length > 1 ? int.Parse(w[1]) : 1); break;
         case "seconds": Host.RunSeconds(float.Parse(w[1])); break;
         case "hold": Host.SetKey(Enum.Parse<KeyCode>(w[1], true), true); break;
-        case "release": Host.SetKey(Enum.Parse<KeyCode>(w[1], true), false); break;
+        case "lift": Host.SetKey(Enum.Parse<KeyCode>(w[1], true), false); break;
         case "click": Host.Click(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); Host.Run(2); break;
+        case "release": Host.Release(new Vector2(float.Parse(w[1]), float.Parse(w[2]))); Host.Run(2); break;
         case "tap": if (!Tap(rest)) Console.WriteLine("no active object named '" + rest + "'"); break;
         case "touch":
           Host.SetTouches(new Touch { fingerId = 0, position = new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase = TouchPhase.Began });
@@ -91,7 +95,7 @@ public static class Game
           }
         case "state": Console.Write(State()); break;
         case "quit": return false;
-        default: Console.WriteLine("unknown command '" + w[0] + "' (run N, seconds S, hold KEY, release KEY, click X Y, tap NAME, touch X Y, untouch, send OBJECT.Method, state, quit)"); break;
+        default: Console.WriteLine("unknown command '" + w[0] + "' (run N, seconds S, hold KEY, lift KEY, click X Y, release X Y, tap NAME, touch X Y, untouch, send OBJECT.Method, state, quit)"); break;
       }
     }
     catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)

@@ -40,11 +40,7 @@ public static class InterfaceScene
     RecordButton record = Button<RecordButton>("Record Button", main, 4.4f, 0.4f);
     Art.Set(record, "MyText", Label("Record Label", record.transform, 0f, 0f));
 
-    GameObject hearts = Art.Object("Total Hearts", main, 3.4f, 2.5f);
-    Art.Text(hearts);
-    GameObject effectAt = Art.Object("Heart UI Effect Location", hearts.transform, 0f, 0f, -0.5f);
-    Art.Add<TotalHearts>(hearts, "HeartPickupAudioClip", Art.Clip("Heart Pickup"), "LargeHeartPickupAudioClip", Art.Clip("Large Heart Pickup"),
-      "HeartUIEffectLocation", effectAt.transform, "HeartUIEffect", HeartEffect("Heart UI Effect", 2f), "HeartLargeUIEffect", HeartEffect("Heart Large UI Effect", 4f));
+    TotalHearts(main, 3.4f, 2.5f, 0f);
     Art.Object("Game Over Heart Destination", main, 2.8f, 2.5f).tag = "GameOverHeartDestination";
     GameObject display = Art.Object("Character Display", main, 2.6f, -1.6f);
     Art.Add<SpawnCharacterModel>(Art.Object("Character Model Spawn", display.transform));
@@ -138,6 +134,16 @@ public static class InterfaceScene
     Art.Add<FontSelector>(go, fonts);
     if (term != null) Art.Add<Localize>(go, "Term", term);
     return text;
+  }
+
+  /// <summary>The heart total with its pickup clips and heart effects, as the gameplay and shop scenes show it.</summary>
+  public static void TotalHearts(Transform parent, float x, float y, float z)
+  {
+    GameObject hearts = Art.Object("Total Hearts", parent, x, y, z);
+    Art.Text(hearts);
+    GameObject effectAt = Art.Object("Heart UI Effect Location", hearts.transform, 0f, 0f, -0.5f);
+    Art.Add<TotalHearts>(hearts, "HeartPickupAudioClip", Art.Clip("Heart Pickup"), "LargeHeartPickupAudioClip", Art.Clip("Large Heart Pickup"),
+      "HeartUIEffectLocation", effectAt.transform, "HeartUIEffect", HeartEffect("Heart UI Effect", 2f), "HeartLargeUIEffect", HeartEffect("Heart Large UI Effect", 4f));
   }
 
   static GameObject HeartEffect(string name, float scale)

@@ -5,6 +5,7 @@ public static class Program
 {
   public static void Main(string[] args)
   {
+    UnityEngine.Host.Quiet = true;
     Game.Start(args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "saves"));
     bool any = false;
     string line;

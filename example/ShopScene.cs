@@ -38,11 +38,7 @@ public static class ShopScene
     Art.Text(loading);
     loading.AddComponent<LoadingText>();
 
-    GameObject hearts = Art.Object("Total Hearts", ui, 16f, 10f, 0f);
-    Art.Text(hearts);
-    Art.Add<TotalHearts>(hearts, "HeartPickupAudioClip", Art.Clip("Heart Pickup"), "LargeHeartPickupAudioClip", Art.Clip("Large Heart Pickup"),
-      "HeartUIEffectLocation", Art.Object("Heart Effect Spot", hearts.transform, 2f, 0f, 0f).transform,
-      "HeartUIEffect", HeartEffect("Heart UI Effect", 1.5f), "HeartLargeUIEffect", HeartEffect("Large Heart UI Effect", 3f));
+    InterfaceScene.TotalHearts(ui, 16f, 10f, 0f);
 
     Art.Add<LoadShoppingMusic>(Art.Object("Shop Music"), "ShoppingMusic", Art.Clip("Shop Music", 90f));
     GameObject source = Host.Prefab("Audio Source");
@@ -59,13 +55,5 @@ public static class ShopScene
     Art.Visual(go, 4f, 1.5f, 0.2f);
     Art.Box(go, 0.2f, 1.5f, 4f);
     go.AddComponent<T>();
-  }
-
-  static GameObject HeartEffect(string name, float scale)
-  {
-    GameObject prefab = Host.Prefab(name);
-    prefab.layer = SceneContext.UILayer;
-    Art.Add<HeartUIEffect>(prefab, "myTextMesh", Art.Text(prefab, "+"), "DestinationScale", Vector3.one * scale);
-    return prefab;
   }
 }

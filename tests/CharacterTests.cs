@@ -174,6 +174,7 @@ public class CharacterTests : GameTest
       Assert.NotNull(Player.GetComponentInChildren<ParticleSystem>());
       if (frame != null) Assert.Equal("Goat Bash", Part("GoatHead").GetComponent<MeshFilter>().sharedMesh.name);
       else Assert.True(Player.GetComponent<Animator>().IsSet("HeadButt"));
+      Assert.Contains(Audio.Log, l => l.StartsWith(frame != null ? "Goat Scream" : "Rhino Grunt"));
       Assert.Empty(Object.FindObjectsOfType<GasTank>());
 
       List<Vector3> hearts = NewHearts(() => RunUntil(() => At.z > 16f, 200));
@@ -308,7 +309,7 @@ public class CharacterTests : GameTest
   }
 
   [Fact]
-  public void DraggingBackFromTheWreckingBallAndLettingGoSlingsTheBall()
+  public void WreckingBallIsSlungByADragFromTheCarKeptInTheLaneAndFallsApartAtTheEnd()
   {
     StartIn("Wrecking Ball");
     Host.Run(1);
