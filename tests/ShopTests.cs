@@ -74,6 +74,7 @@ public class ShopTests : GameTest
     Host.Run(1);
     Game.Tap("Delivery Dude");
     Game.Tap("Back Button");
+    Assert.InRange(Find("Loading Bar").transform.localScale.x, 0.1f, 0.9f);
     Host.Run(3);
     Assert.Equal(Cheap, SceneManager.GetActiveScene().name);
   }
