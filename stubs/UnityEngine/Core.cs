@@ -23,7 +23,6 @@ namespace UnityEngine
     public string name { get; set; }
     public HideFlags hideFlags { get; set; }
 
-    public int GetInstanceID() { return id; }
     public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
     static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
@@ -143,8 +142,6 @@ namespace UnityEngine
 
     public static GameObject Find(string name) { return Host.AllObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.isAsset); }
     public static GameObject FindGameObjectWithTag(string tag) { return Host.AllObjects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.isAsset); }
-    public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-    public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.AllObjects.Where(g => g.tag == tag && g.activeInHierarchy && !g.isAsset).ToArray(); }
   }
 
   public class Component : Object
@@ -308,7 +305,6 @@ namespace UnityEngine
     internal void SetParentRaw(Transform p) { Host.version++; parentField = p; if (p != null) p.children.Add(this); }
 
     public int childCount { get { return children.Count; } }
-    public Transform GetChild(int index) { return children[index]; }
     public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n || c.gameObject.name == n); }
     public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     public Transform root { get { return owner.root.transform; } }
@@ -337,8 +333,6 @@ namespace UnityEngine
       Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
       return new Vector3(s.x == 0 ? 0 : q.x / s.x, s.y == 0 ? 0 : q.y / s.y, s.z == 0 ? 0 : q.z / s.z);
     }
-    public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-    public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
     public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
     public Vector3 right { get { return rotation * Vector3.right; } }

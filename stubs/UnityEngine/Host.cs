@@ -54,7 +54,6 @@ namespace UnityEngine
 
     // ---- scenes
     public static void RegisterScene(string name, Action builder) { scenes.Add((name, builder)); }
-    public static int SceneCount { get { return scenes.Count; } }
     internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
     internal static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].name : null; }
     public static void LoadFirstScene() { LoadNow(0, false); }
@@ -344,7 +343,6 @@ namespace UnityEngine
       RunCoroutines("end");
 
       foreach (var d in destroyQueue.Where(d => d.when <= Time.time + 1e-5f).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
-      Audio.Tick();
 
       if (pendingAsync != null) pendingAsync.Tick();
       if (pendingScene >= 0) { int s = pendingScene; pendingScene = -1; LoadNow(s, true); }

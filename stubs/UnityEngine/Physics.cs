@@ -8,7 +8,6 @@ namespace UnityEngine
 {
   public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
   public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-  public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
   public class Collider : Component
   {
@@ -56,10 +55,8 @@ namespace UnityEngine
     public bool useGravity { get; set; } = true;
     public float mass { get; set; } = 1f;
     public Vector3 centerOfMass { get; set; }
-    public RigidbodyConstraints constraints { get; set; }
     public Vector3 position { get { return transform.position; } set { transform.position = value; } }
     public void MovePosition(Vector3 p) { transform.position = p; }
-    public void MoveRotation(Quaternion r) { transform.rotation = r; }
     public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
     public void AddForce(Vector3 force, ForceMode mode)
     {

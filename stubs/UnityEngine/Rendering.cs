@@ -15,7 +15,6 @@ namespace UnityEngine
     public float orthographicSize { get; set; } = 5f;
     public bool orthographic { get; set; } = true;
     public float fieldOfView { get; set; } = 60f;
-    public Color backgroundColor { get; set; }
     public float aspect { get { return (float)Screen.width / Screen.height; } }
     public static Camera main
     {
@@ -127,7 +126,6 @@ namespace UnityEngine
     public bool isPlaying { get { return playing && (loop || Time.time < stopAt); } }
     public void Play() { playing = true; stopAt = Time.time + duration; }
     public void Stop() { playing = false; }
-    public void Emit(int count) { }
   }
 
   /// <summary>Keeps its parameters; the host attaches animation events to triggers, sent to the object like clip events.</summary>
@@ -145,8 +143,6 @@ namespace UnityEngine
       foreach (var e in events.Where(e => e.trigger == name))
         Host.animationEvents.Add(new Host.Timer(this, e.method, Time.time + e.delay, -1f));
     }
-    public void ResetTrigger(string name) { parameters.Remove(name); }
-    public void SetBool(string name, bool value) { parameters[name] = value; }
     /// <summary>An integer leaving 0 enters its state, whose clip events (attached under the parameter's name) then run.</summary>
     public void SetInteger(string name, int value)
     {
@@ -157,7 +153,6 @@ namespace UnityEngine
           Host.animationEvents.Add(new Host.Timer(this, e.method, Time.time + e.delay, -1f));
     }
     public void SetFloat(string name, float value) { parameters[name] = value; }
-    public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
     public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
     public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
     public bool IsSet(string trigger) { return parameters.ContainsKey(trigger); }
@@ -177,20 +172,13 @@ namespace UnityEngine
     public float volume { get; set; } = 1f;
     public float pitch { get; set; } = 1f;
     public bool loop { get; set; }
-    public bool mute { get; set; }
-    public bool playOnAwake { get; set; }
-    public int PlayCount { get; private set; }
     public bool isPlaying { get { return endTime >= 0f && (loop || Time.unscaledTime < endTime); } }
     public void Play()
     {
-      PlayCount++;
       endTime = Time.unscaledTime + (clip == null ? 0f : clip.length / Mathf.Max(0.01f, Mathf.Abs(pitch)));
       Audio.Played(this);
     }
-    public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-    public void PlayOneShot(AudioClip c, float volumeScale) { AudioClip old = clip; clip = c; Play(); clip = old; }
     public void Stop() { endTime = -1f; }
-    public void Pause() { endTime = -1f; }
   }
 
   /// <summary>What the audio stand-in has played, for the host's printout.</summary>
@@ -198,7 +186,6 @@ namespace UnityEngine
   {
     public static readonly List<string> Log = new List<string>();
     internal static void Played(AudioSource s) { Log.Add((s.clip == null ? "(no clip)" : s.clip.name) + " vol " + s.volume.ToString("0.00")); if (Log.Count > 200) Log.RemoveAt(0); }
-    internal static void Tick() { }
     internal static void Reset() { Log.Clear(); }
   }
 }

@@ -31,11 +31,9 @@ namespace UnityEngine
     public static Vector3 mousePosition { get; internal set; }
     public static Touch[] touches { get; internal set; } = new Touch[0];
     public static int touchCount { get { return touches.Length; } }
-    public static Touch GetTouch(int index) { return touches[index]; }
     public static bool GetKey(KeyCode key) { return keys.Contains(key); }
     public static bool GetMouseButtonDown(int button) { return button == 0 && clickFrame == Time.frameCount; }
     public static bool GetMouseButtonUp(int button) { return button == 0 && releaseFrame == Time.frameCount; }
-    public static bool GetMouseButton(int button) { return button == 0 && clickFrame >= 0 && clickFrame <= Time.frameCount && releaseFrame < clickFrame; }
   }
 
   public static class Screen
@@ -93,15 +91,11 @@ namespace UnityEngine
     public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
     public static string GetString(string key) { return GetString(key, ""); }
     public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-    public static bool HasKey(string key) { return values.ContainsKey(key); }
-    public static void DeleteKey(string key) { values.Remove(key); Save(); }
-    public static void DeleteAll() { values.Clear(); Save(); }
   }
 
   public static class Debug
   {
     public static void Log(object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-    public static void LogWarning(object message) { Host.Log("Warning: " + message); }
     public static void LogError(object message) { Host.Log("Error: " + message); }
     public static void LogException(Exception e) { Host.Log("Exception: " + e); }
     public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
