@@ -24,7 +24,6 @@ public static class Art
     return materials;
   }
   public static AudioClip Clip(string name, float length = 0.5f) { return new AudioClip(name, length); }
-  public static TMP_FontAsset Font(string name) { return new TMP_FontAsset(name); }
   public static Gradient Gradient(Color from, Color to)
   {
     var g = new Gradient();

@@ -66,7 +66,7 @@ public static class GameplayScene
     Art.Add<AutoCamClamp>(rig);
     GameObject pivot = Art.Object("CameraPivot", rig.transform, 0f, 0f, 2f);
     Art.Add<CameraPivot>(pivot, "RotateDuringGameplay", false);
-    GameObject cam = ctx.MainCamera = Art.Object("Main Camera", pivot.transform, 0f, 10f, -8f);
+    GameObject cam = Art.Object("Main Camera", pivot.transform, 0f, 10f, -8f);
     cam.tag = "MainCamera";
     cam.transform.localEulerAngles = new Vector3(50f, 0f, 0f);
     cam.AddComponent<Camera>().orthographicSize = 6f;

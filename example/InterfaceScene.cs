@@ -11,7 +11,7 @@ public static class InterfaceScene
 
   public static void Build(SceneContext ctx)
   {
-    fonts = new object[] { "DamniGoGoFont", Art.Font("DamniGoGo"), "RussianFont", Art.Font("Russian"), "JapaneseFont", Art.Font("Japanese"), "KoreanFont", Art.Font("Korean"), "ChineseFont", Art.Font("Chinese") };
+    fonts = new object[] { "DamniGoGoFont", new TMP_FontAsset("DamniGoGo"), "RussianFont", new TMP_FontAsset("Russian"), "JapaneseFont", new TMP_FontAsset("Japanese"), "KoreanFont", new TMP_FontAsset("Korean"), "ChineseFont", new TMP_FontAsset("Chinese") };
 
     // Far below the street, looking along +z; everything under it is on the UI layer.
     GameObject cam = Art.Object("UI Camera", null, 0f, -100f, 0f);
@@ -24,13 +24,11 @@ public static class InterfaceScene
     Art.Add<UserInterfaceCamera>(cam, "ObjectiveText", ctx.Character.Objective, "CharacterModel", model);
     Art.Add<MenuInput>(cam, "UICamera", camera);
     Art.Add<FPSDisplay>(cam);
-    ctx.UiCamera = cam;
 
     Button<SettingsButton>("Settings Button", ui, -4.6f, 2.4f, 0.8f, 0.8f).transform.localPosition += Vector3.forward * 10f;
 
     // Main menu, also the game-over panel: shop, game services, record, restart, heart total, character.
     Transform main = Panel<MainMenu>("Main Menu", ui, Vector3.zero, new Vector3(8f, 0f, 0f)).transform;
-    ctx.MainMenu = main.gameObject;
     Button<ShoppingButton>("Shopping Button", main, 4.4f, 1.3f).gameObject.AddComponent<GameOverButton>();
     Button<RestartButton>("Restart Button", main, 0f, -2.4f).gameObject.AddComponent<GameOverButton>();
     GameObject services = Art.Object("Game Services Buttons", main, 0f, -0.9f);

@@ -18,7 +18,7 @@ public sealed class SceneContext
 {
   public const int UILayer = 5, GroundLayer = 8, ObstacleLayer = 9, TrafficLayer = 10, PlayerLayer = 11;
   public Character Character;
-  public GameObject UiCamera, MainMenu, MainCamera, Player, EnergyBar, Pools, Street;
+  public GameObject Player, EnergyBar, Pools, Street;
   public Player PlayerScript;
   public ObjectPools ObjectPools;
 }

@@ -34,7 +34,7 @@ public class AudioManager : MonoBehaviour
   /// </summary>
   public void PlayAudioClip(AudioClip clip, float pitch, float volume)
   {
-    if (!isSoundOn || clip == null || ObjectPools.CurrentObjectPool == null || ObjectPools.CurrentObjectPool.AudioSourcePool == null)
+    if (!isSoundOn)
     {
       return;
     }
