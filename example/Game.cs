@@ -6,15 +6,17 @@ using System.Text;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityStandardAssets.ImageEffects;
 
 public static class Game
 {
   static int printedShown;
 
-  /// <summary>A fresh start of the program: saved data in dataPath, the scenes registered, the first scene loaded.</summary>
-  public static void Start(string dataPath)
+  /// <summary>A fresh start of the program: saved data in dataPath, the screen size, the scenes registered, the first scene loaded.</summary>
+  public static void Start(string dataPath, int width = 1280, int height = 720)
   {
     Host.Reset(dataPath);
+    Host.SetScreen(width, height);
     I2.Loc.LocalizationManager.Reset();
     Prime31.GoogleIAB.Reset();
     Prime31.PlayGameServices.Reset();
@@ -44,10 +46,36 @@ public static class Game
     return true;
   }
 
+  /// <summary>What the camera shows: the active objects with an enabled renderer inside its view, by name, counted;
+  /// the parts of a copied prefab count as the copy.</summary>
+  static string Shown(Camera cam)
+  {
+    var view = new Bounds(new Vector3(0.5f, 0.5f, 500f), new Vector3(1f, 1f, 1000f));
+    return string.Join(", ", UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.enabled && view.Intersects(InViewport(cam, r.bounds)))
+      .Select(r => Copy(r.transform) ?? r.transform).Distinct().GroupBy(t => t.name.Replace("(Clone)", ""))
+      .Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key));
+  }
+
+  static Transform Copy(Transform t) { return t == null || t.name.EndsWith("(Clone)") ? t : Copy(t.parent); }
+
+  static Bounds InViewport(Camera cam, Bounds b)
+  {
+    var v = new Bounds(cam.WorldToViewportPoint(b.min), Vector3.zero);
+    for (int i = 1; i < 8; i++) v.Encapsulate(cam.WorldToViewportPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z)));
+    return v;
+  }
+
   public static string State()
   {
     var s = new StringBuilder();
-    s.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+    s.AppendLine("scene: " + SceneManager.GetActiveScene().name + ", screen " + Screen.width + "x" + Screen.height);
+    foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+      s.AppendLine("camera " + cam.name + " (size " + cam.orthographicSize.ToString("0.00") + (cam.GetComponent<Grayscale>() is Grayscale g && g.enabled ? ", grayscale" : "") + ") shows: " + Shown(cam));
+    if (GUI.LastLabel != null) s.AppendLine("gui label: " + GUI.LastLabel);
+    foreach (string sound in Audio.Log) s.AppendLine("played: " + sound);
+    Audio.Log.Clear();
+    foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.loop && a.isPlaying))
+      s.AppendLine("music: " + music.clip.name + " vol " + music.volume.ToString("0.00"));
     foreach (TextMeshPro t in UnityEngine.Object.FindObjectsOfType<TextMeshPro>().Where(t => t.enabled))
       s.AppendLine("text " + t.gameObject.name + ": " + t.text);
     if (CurrentScore.Instance) s.AppendLine("score: " + CurrentScore.Instance.Score);

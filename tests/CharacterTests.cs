@@ -309,16 +309,16 @@ public class CharacterTests : GameTest
   }
 
   [Fact]
-  public void WreckingBallIsSlungByADragFromTheCarKeptInTheLaneAndFallsApartAtTheEnd()
+  public void WreckingBallRunsAtFullSpeedIsSlungByADragSwingsBackOnItsChainAndFallsApartAtTheEnd()
   {
     StartIn("Wrecking Ball");
-    Host.Run(1);
     Transform ball = Part("Ball");
-    Assert.Equal(0.05f, Time.timeScale);
     // A tap that lands on the car begins a drag too: let go where it began.
     Assert.True(Game.Tap("Instruction Button"));
     Host.Release(Input.mousePosition);
-    Host.Run(30);
+    System.Func<bool> onItsChain = () => Mathf.Abs(ball.position.x - At.x) < 0.2f && Mathf.Abs(ball.position.z - At.z - 2.1f) < 0.2f;
+    RunUntil(() => At.z > 0.5f && onItsChain(), 600);
+    Assert.Equal(1f, Time.timeScale);
     Host.Click(Game.ScreenPoint(Player));
     Host.Run(2);
     Assert.Same(ball, Object.FindObjectOfType<ShotIndicator>().transform.parent);
@@ -326,12 +326,10 @@ public class CharacterTests : GameTest
     Host.Release(new Vector2(aim.x * Screen.width, aim.y * Screen.height));
     Host.Run(2);
     Assert.Null(Object.FindObjectOfType<ShotIndicator>());
-    Assert.True(ball.GetComponent<Rigidbody>().velocity.x < -9f);
+    RunUntil(() => ball.position.x < -4f, 60);
+    RunUntil(onItsChain, 600);
     Assert.Equal(1f, Time.timeScale);
-    Host.Run(30);
-    Assert.Equal(-4.9f, ball.position.x, 2);
 
-    RunUntil(() => At.z > 0.5f, 200);
     Bar.SetDecayRate(5f);
     RunUntil(() => Energy <= 0f, 60);
     Host.Run(2);
@@ -339,5 +337,9 @@ public class CharacterTests : GameTest
     Assert.Null(Player.GetComponent<Rigidbody>());
     Assert.False(Part("Chain").GetComponent<Rigidbody>().isKinematic);
     Assert.True(Part("Chain").GetComponent<Rigidbody>().velocity.magnitude > 0.3f);
+    Host.RunSeconds(2.5f);
+    string distance = CurrentDistance.Instance.Distance.ToString("0.00");
+    Assert.Equal("Distance: " + distance + "m", Find("Game Over Distance").GetComponent<TMPro.TextMeshPro>().text);
+    Assert.Equal(distance, PlayerPrefs.GetFloat("Wrecking Ball").ToString("0.00"));
   }
 }

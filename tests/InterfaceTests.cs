@@ -11,6 +11,14 @@ public class InterfaceTests : GameTest
   static string Text(string name) { return Find(name).GetComponent<TextMeshPro>().text; }
   static void Press(string name) { Assert.True(Game.Tap(name), name); }
   static void Open(string name) { Press(name); Host.RunSeconds(0.5f); }
+  static void Release(string name)
+  {
+    Object.Destroy(Find(name).GetComponent<SetLanguage>());
+    Host.Run(1);
+    Press(name);
+    Host.Release(Input.mousePosition);
+    Host.Run(2);
+  }
   static readonly Vector3 Shown = new Vector3(0f, 0f, 10f);
 
   [Fact]
@@ -93,12 +101,12 @@ public class InterfaceTests : GameTest
     Assert.Equal("Livraisons : 0", Text("Game Over Deliveries"));
     Assert.Equal("DamniGoGo", Find("Music Label").GetComponent<TextMeshPro>().font.name);
 
-    // dfSetLanguage answers the mouse release that SimpleButton turns into OnClick.
-    Find("Russian Button").SendMessage("OnMouseUp");
+    // With the tap path taken off, dfSetLanguage answers the press and release that SimpleButton turns into OnClick.
+    Release("Russian Button");
     Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
     Assert.Equal("Russian", Find("Music Label").GetComponent<TextMeshPro>().font.name);
     Assert.Equal(4.5f, Find("Player Color Text").GetComponent<TextContainer>().height);
-    Find("Japanese Button").SendMessage("OnMouseUp");
+    Release("Japanese Button");
     Assert.Equal("Japanese", Find("Player Color Text").GetComponent<TextMeshPro>().font.name);
     Assert.Equal(4f, Find("Player Color Text").GetComponent<TextContainer>().height);
 

@@ -43,6 +43,9 @@ namespace UnityEngine
     static bool building;
     static float fixedAccumulator;
     internal static int pendingScene = -1;
+    /// <summary>The time of the frame whose Updates ran last (what the joints measure the parent's motion by).</summary>
+    internal static float lastFrameTime;
+    static Collider mouseDown;
     internal static AsyncOperation pendingAsync;
 
     public static readonly List<string> Printed = new List<string>();
@@ -320,7 +323,7 @@ namespace UnityEngine
       Time.deltaTime = FrameTime * Time.timeScale;
 
       fixedAccumulator += Time.deltaTime;
-      float frameDelta = Time.deltaTime, frameStart = Time.time;
+      float frameDelta = Time.deltaTime, frameStart = lastFrameTime = Time.time;
       while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
       {
         fixedAccumulator -= Time.fixedDeltaTime;
@@ -335,6 +338,7 @@ namespace UnityEngine
       Time.smoothDeltaTime = frameDelta;
 
       foreach (MonoBehaviour b in Running()) if (!b.started && !b.destroyed && b.enabled) { b.started = true; Call(b, "Start", null); }
+      MouseMessages();
       foreach (MonoBehaviour b in Running()) if (b.started && !b.destroyed) Call(b, "Update", null);
       RunCoroutines("update");
       RunTimers();
@@ -346,6 +350,26 @@ namespace UnityEngine
 
       if (pendingAsync != null) pendingAsync.Tick();
       if (pendingScene >= 0) { int s = pendingScene; pendingScene = -1; LoadNow(s, true); }
+    }
+
+    /// <summary>OnMouseDown to the nearest collider under the mouse in an enabled camera's view as the button goes down;
+    /// OnMouseUp to that collider's object as it comes up.</summary>
+    static void MouseMessages()
+    {
+      if (Input.GetMouseButtonDown(0))
+      {
+        float nearest = float.MaxValue;
+        mouseDown = null;
+        foreach (Camera cam in LiveComponents.OfType<Camera>().Where(c => c.enabled).ToList())
+          if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, 1000f) && hit.distance < nearest) { nearest = hit.distance; mouseDown = hit.collider; }
+        if (mouseDown != null) mouseDown.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+      }
+      if (Input.GetMouseButtonUp(0) && mouseDown != null && !mouseDown.destroyed)
+      {
+        Collider pressed = mouseDown;
+        mouseDown = null;
+        pressed.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+      }
     }
 
     static void RunCoroutines(string phase)
@@ -386,7 +410,7 @@ namespace UnityEngine
     {
       foreach (GameObject go in AllObjects.ToList()) DestroyNow(go);
       AllObjects.Clear(); invokers.Clear(); scenes.Clear(); destroyQueue.Clear(); deferred.Clear(); animationEvents.Clear(); Printed.Clear();
-      pendingScene = -1; pendingAsync = null; fixedAccumulator = 0f;
+      pendingScene = -1; pendingAsync = null; fixedAccumulator = lastFrameTime = 0f; mouseDown = null;
       Time.time = Time.unscaledTime = 0f; Time.frameCount = 0; Time.timeScale = 1f;
       Input.keys.Clear(); Input.touches = new Touch[0]; Input.clickFrame = Input.releaseFrame = -1;
       Physics.Reset(); Audio.Reset();

@@ -1,5 +1,5 @@
 // Stands in for Unity's physics: axis-aligned collider bounds, raycasts, trigger and collision messages, and
-// rigidbodies that move by their velocity under gravity (no solver).
+// rigidbodies that move by their velocity under gravity, and joints that hold a body to its parent (no solver).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,9 +58,12 @@ namespace UnityEngine
     public Vector3 position { get { return transform.position; } set { transform.position = value; } }
     public void MovePosition(Vector3 p) { transform.position = p; }
     public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+    /// <summary>The velocity that forces added since the last physics step (what a joint swings by).</summary>
+    internal Vector3 pushed;
     public void AddForce(Vector3 force, ForceMode mode)
     {
       if (isKinematic) return;
+      Vector3 before = velocity;
       switch (mode)
       {
         case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
@@ -68,6 +71,7 @@ namespace UnityEngine
         case ForceMode.Impulse: velocity += force / mass; break;
         default: velocity += force; break;
       }
+      pushed += velocity - before;
     }
     public void AddExplosionForce(float force, Vector3 explosionPosition, float radius) { AddExplosionForce(force, explosionPosition, radius, 0f, ForceMode.Force); }
     public void AddExplosionForce(float force, Vector3 explosionPosition, float radius, float upwardsModifier) { AddExplosionForce(force, explosionPosition, radius, upwardsModifier, ForceMode.Force); }
@@ -89,7 +93,36 @@ namespace UnityEngine
     }
   }
 
-  public class Joint : Component { }
+  /// <summary>Holds a non-kinematic body near its resting place under its parent: the body moves with the parent and
+  /// its velocity reports that motion; a force swings it out and a damped spring pulls it back. Like a solver's
+  /// joint, it overrides velocities set directly.</summary>
+  public class Joint : Component
+  {
+    const float Stiffness = 4f, Damping = 2f;
+    bool held;
+    Vector3 rest, anchor, anchorVelocity, swing;
+    float anchorTime;
+
+    Vector3 Anchor()
+    {
+      Transform p = transform.parent;
+      return p == null ? rest : p.position + p.rotation * Vector3.Scale(p.lossyScale, rest);
+    }
+
+    internal void Hold(Rigidbody body, float dt)
+    {
+      if (!held) { held = true; rest = transform.localPosition; anchor = Anchor(); anchorTime = Host.lastFrameTime; }
+      Vector3 now = Anchor();
+      // The parent moves in frames: its speed is measured between the frames it moved in.
+      if (Host.lastFrameTime > anchorTime) { anchorVelocity = (now - anchor) / (Host.lastFrameTime - anchorTime); anchor = now; anchorTime = Host.lastFrameTime; }
+      Vector3 offset = transform.position - now;
+      swing += body.pushed + (-Stiffness * offset - Damping * swing) * dt;
+      body.pushed = Vector3.zero;
+      transform.position = now + offset + swing * dt;
+      body.velocity = anchorVelocity + swing;
+    }
+  }
+
   public class FixedJoint : Joint { }
   public class CharacterJoint : Joint { }
 
@@ -162,6 +195,8 @@ namespace UnityEngine
       foreach (Rigidbody body in Host.LiveComponents.OfType<Rigidbody>().ToList())
         if (!body.destroyed)
         {
+          Joint joint = body.isKinematic ? null : body.GetComponent<Joint>();
+          if (joint != null) { joint.Hold(body, dt); continue; }
           float y = body.transform.position.y;
           body.Integrate(dt);
           if (!body.isKinematic && body.velocity.y < 0f) Land(body, y - body.transform.position.y, statics ?? (statics = Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList()));
