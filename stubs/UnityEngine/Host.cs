@@ -364,7 +364,7 @@ namespace UnityEngine
           if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, 1000f) && hit.distance < nearest) { nearest = hit.distance; mouseDown = hit.collider; }
         if (mouseDown != null) mouseDown.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
       }
-      if (Input.GetMouseButtonUp(0) && mouseDown != null && !mouseDown.destroyed)
+      if (Input.GetMouseButtonUp(0) && mouseDown != null)
       {
         Collider pressed = mouseDown;
         mouseDown = null;
