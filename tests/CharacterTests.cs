@@ -107,6 +107,7 @@ public class CharacterTests : GameTest
   public void CuteCoupleDanceWhenTheEnergyRunsOutOrACrashWouldWreckThem()
   {
     StartRun("Cute Couple");
+    ClearAhead();
     Bar.SetDecayRate(5f);
     RunUntil(() => Energy <= 0f, 60);
     float z = At.z;
@@ -115,6 +116,7 @@ public class CharacterTests : GameTest
     Assert.True(Player.GetComponent<Animator>().IsSet("Dance"));
 
     StartRun("Cute Couple");
+    ClearAhead();
     Host.SetField(Bar, "energy", new Vector3(0.1f, 1f, 1f));
     Crash();
     Assert.Equal(0f, Energy);
@@ -230,6 +232,8 @@ public class CharacterTests : GameTest
     Assert.True(At.z - police.transform.position.z > 2f);
     Assert.StartsWith("Crash Flash", Part("Body").GetComponent<Renderer>().material.name);
 
+    // A tank caught while rolling out would give another life and call the chase off.
+    ClearAhead();
     Bar.SetDecayRate(5f);
     RunUntil(() => Energy <= 0f, 60);
     Vector3 end = At;
@@ -284,6 +288,7 @@ public class CharacterTests : GameTest
   public void TheRexRigAnimatesChompsAndEatsCitizensForEnergyOrSwallowsThemWhole()
   {
     StartRun("Ravenous Rex");
+    ClearAhead();
     float leg = Pitch("RexRightLeg");
     Host.Run(2);
     Assert.NotEqual(leg, Pitch("RexRightLeg"));
@@ -297,6 +302,7 @@ public class CharacterTests : GameTest
     RunUntil(() => (jaw = Mathf.Min(jaw, Pitch("RexUpperJaw"))) < -30f, 30);
 
     StartRun("Jurassic Jeep");
+    ClearAhead();
     Transform rex = Part("Ravenous Rex");
     foreach (ObjectPoolerScript pool in new[] { ObjectPools.CurrentObjectPool.WalkingCitizenPool, ObjectPools.CurrentObjectPool.ScooterPool })
     {

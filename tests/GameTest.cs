@@ -31,6 +31,13 @@ public abstract class GameTest : IDisposable
     Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
   }
 
+  /// <summary>The road ahead clear of tanks and boxes (as when the camera has passed them), so energy moves only as a test expects.</summary>
+  protected static void ClearAhead()
+  {
+    foreach (GasTank t in UnityEngine.Object.FindObjectsOfType<GasTank>()) t.gameObject.SetActive(false);
+    foreach (DestinationBox b in UnityEngine.Object.FindObjectsOfType<DestinationBox>()) b.gameObject.SetActive(false);
+  }
+
   protected static GameObject Find(string name) { return GameObject.Find(name) ?? throw new Xunit.Sdk.XunitException("no active object " + name); }
   protected static T Field<T>(object target, string field) { return (T)Host.GetField(target, field); }
 

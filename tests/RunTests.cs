@@ -58,13 +58,6 @@ public class RunTests : GameTest
     return box;
   }
 
-  /// <summary>The road ahead clear of tanks and boxes (as when the camera has passed them), so energy moves only as a test expects.</summary>
-  static void ClearAhead()
-  {
-    foreach (GasTank t in Object.FindObjectsOfType<GasTank>()) t.gameObject.SetActive(false);
-    foreach (DestinationBox b in Object.FindObjectsOfType<DestinationBox>()) b.gameObject.SetActive(false);
-  }
-
   /// <summary>Lets the energy run out fast and waits for the game-over screen.</summary>
   static void RunOutOfEnergy()
   {
@@ -186,11 +179,15 @@ public class RunTests : GameTest
     spare.transform.position = At + new Vector3(0f, 0.5f, 2.5f);
     spare.SetActive(true);
     RunUntil(() => Energy > 0f, 30);
+    // Enough energy that a crash on the way does not wreck the car, and no tank before the next one.
+    Host.SetField(Bar, "energy", new Vector3(0.5f, 1f, 1f));
     Host.RunSeconds(2.5f);
     Assert.False(GameOver);
     z = At.z;
     Host.Run(30);
     Assert.True(At.z > z + 4f);
+    ClearAhead();
+    Host.SetField(Bar, "energy", new Vector3(0.5f, 1f, 1f));
     GasTank tank = null;
     RunUntil(() => (tank = Object.FindObjectsOfType<GasTank>().Where(t => t.transform.position.z > At.z + 12f).OrderBy(t => t.transform.position.z).FirstOrDefault()) != null, 120);
     SteerTo(tank.transform.position.x, () => { bool got = tank.transform.parent == Bar.transform; if (!got) energy = Energy; return got; });

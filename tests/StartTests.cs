@@ -84,10 +84,11 @@ public class StartTests : GameTest
     Host.RunSeconds(1.2f);
     Assert.Equal(0f, dj.Intro.volume);
 
-    // Running out of energy cuts to the game-over song at once.
+    // Running out of energy cuts to the game-over song at once, in the frame the bar empties
+    // (a tank caught later gives another life and the gameplay song back).
     EnergyBar bar = Object.FindObjectOfType<EnergyBar>();
-    Host.SetField(bar, "energy", new Vector3(0.01f, 1f, 1f));
-    Host.RunSeconds(0.5f);
+    bar.SetDecayRate(5f);
+    for (int frame = 0; frame < 300 && !Field<bool>(bar, "isEnergyDepleted"); frame++) Host.Run(1);
     Assert.Equal(SpinMasterDJ.Song.GameOver, dj.CurrentSong);
     Assert.True(dj.Wasted.isPlaying);
     Assert.Equal(1f, dj.Wasted.volume);
