@@ -74,7 +74,7 @@ public static class Game
     if (GUI.LastLabel != null) s.AppendLine("gui label: " + GUI.LastLabel);
     foreach (string sound in Audio.Log) s.AppendLine("played: " + sound);
     Audio.Log.Clear();
-    foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.loop && a.isPlaying))
+    foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && !a.GetComponent<AudioSourceInstance>()))
       s.AppendLine("music: " + music.clip.name + " vol " + music.volume.ToString("0.00"));
     foreach (TextMeshPro t in UnityEngine.Object.FindObjectsOfType<TextMeshPro>().Where(t => t.enabled))
       s.AppendLine("text " + t.gameObject.name + ": " + t.text);
