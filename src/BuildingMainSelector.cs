@@ -77,6 +77,7 @@ public class BuildingMainSelector : MonoBehaviour
             currentUpperLevel.GetComponent<MeshRenderer>().material = myMeshRenderer.material;
             currentUpperLevel.SetActive(true);
 
+            currentUpperLevel.GetComponent<BuildingStorySelector>().SetLevel(0);
             currentUpperLevel.GetComponent<BuildingStorySelector>().SetDevelopment(development);
         }
         else

@@ -41,6 +41,10 @@ public class BuildingStorySelector : MonoBehaviour
             Balcony.mesh = Balconies[UnityEngine.Random.Range(0, Balconies.Length)];
             Balcony.GetComponent<MeshRenderer>().material = myMeshRenderer.material;
         }
+        else
+        {
+            Balcony.mesh = null;
+        }
 
         if(BuildingStories[randomStory].RandomizeClothingHanger)
         {

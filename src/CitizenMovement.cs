@@ -56,6 +56,10 @@ public class CitizenMovement : MonoBehaviour
         maxSpeed = Random.Range(0.5f, 1.0f);
         speed = maxSpeed;
         rotationDirection = (Random.Range(0, 2) == 0) ? -1 : 1;
+
+        // Pooled citizens may come back after a crash, so the crash's motion is cleared before reuse.
+        myRigidBody.velocity = Vector3.zero;
+        myRigidBody.angularVelocity = Vector3.zero;
     }
 
     void OnDisable()

@@ -43,9 +43,10 @@ public class DestinationBox : MonoBehaviour
         myRenderer.material.color = currentColor;
         emitter.startColor = emitterColor;
         isDestinationReached = false;
+        // Boxes only spawn while the player drives, so a box that missed OnAnotherLife while pooled
+        // does not keep ignoring the player.
+        isPlayerDead = false;
 
-        // isPlayerDead is not reset in OnEnable, so a box enabled after depletion ignores the
-        // player until OnAnotherLife.
         EnergyBar.OnEnergyDepleted += Disable;
         EnergyBar.OnCrashDepleted += Disable;
         EnergyBar.OnAnotherLife += Enable;

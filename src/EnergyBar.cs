@@ -177,6 +177,7 @@ public class EnergyBar : MonoBehaviour
         if (isEnergyDepleted)
         {
             isEnergyDepleted = false;
+            isCrashed = false;
             energy.z = 1f;
 
             if (OnAnotherLife != null)
@@ -229,8 +230,7 @@ public class EnergyBar : MonoBehaviour
 
     private void CheckIfDepleted()
     {
-        // After a crash depletion, isCrashed is never cleared, so a fuel-out event cannot fire
-        // again for the rest of the bar's life.
+        // After a crash depletion, isCrashed holds back a fuel-out event until another life.
         if (energy.x < 0f && !isEnergyDepleted && !isCrashed)
         {
             energy.x = 0f;
@@ -245,8 +245,8 @@ public class EnergyBar : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets isCrashed, which holds back later fuel-out events, and does not play the fuel-out
-    /// sound.
+    /// Sets isCrashed, which holds back fuel-out events until another life, and does not play the
+    /// fuel-out sound.
     /// </summary>
     private void CheckIfCrashDepleted()
     {

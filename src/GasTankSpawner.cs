@@ -98,8 +98,6 @@ public class GasTankSpawner : MonoBehaviour
         // SPAWN 2 at Start
         Vector3 position = new Vector3(UnityEngine.Random.Range(-3f, 3f), heightOffset, UnityEngine.Random.Range(0f, 10f));
 
-        // The second pickup has no null check, so it assumes the pool has at least two free tanks
-        // once the first succeeds.
         GameObject clone = ObjectPools.CurrentObjectPool.EnergyPool.GetPooledObject();
         if (clone != null)
         {
@@ -112,9 +110,12 @@ public class GasTankSpawner : MonoBehaviour
             position.z += 8f;
 
             clone = ObjectPools.CurrentObjectPool.EnergyPool.GetPooledObject();
-            clone.transform.position = position;
-            clone.transform.rotation = transform.rotation;
-            clone.SetActive(true);
+            if (clone != null)
+            {
+                clone.transform.position = position;
+                clone.transform.rotation = transform.rotation;
+                clone.SetActive(true);
+            }
         }
     }
 

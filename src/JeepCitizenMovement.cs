@@ -15,7 +15,7 @@ public class JeepCitizenMovement : CitizenMovement
         // crash.
         base.Explode(other);
 
-        if(other.CompareTag("RavenousRex"))
+        if(!crashed && other.CompareTag("RavenousRex"))
         {
             crashed = true;
             AudioManager.Instance.PlayAudioClip(OnCrashAudioClip, 1f, 0.6f);

@@ -8,10 +8,10 @@ public class JeepScooter : Scooter
 
     protected override void OnCollisionEnter(Collision collision)
     {
-        // The base returns early if crashed, but this branch has no such guard.
+        // The base returns early if crashed, and so does this branch.
         base.OnCollisionEnter(collision);
 
-        if(collision.collider.CompareTag("RavenousRex"))
+        if(!crashed && collision.collider.CompareTag("RavenousRex"))
         {
             AudioManager.Instance.PlayAudioClip(OnCrashAudioClip, 1f, 0.6f);
             ExplodeRex(collision.contacts[0].point);

@@ -144,14 +144,13 @@ public class LeaderboardsAndAchievements : MonoBehaviour
     }
 
     /// <summary>
-    /// leaderboardMetadata is read without checking hasLeaderboardData, so it relies on the reload
-    /// having arrived once sign-in is reported.
+    /// Signed in but before the metadata reload has arrived, there is no leaderboard to show yet.
     /// </summary>
     public void ShowLeaderboard()
     {
         if (PlayGameServices.isSignedIn())
         {
-            for (int i = 0; i < leaderboardMetadata.Count; i++)
+            for (int i = 0; hasLeaderboardData && i < leaderboardMetadata.Count; i++)
             {
                 if (leaderboardMetadata[i].title == SceneManager.GetActiveScene().name)
                 {

@@ -94,6 +94,10 @@ public class PlayerFling : MonoBehaviour {
 	}
 
 	void InitiateShotIndicator () {
+		// A press that comes while a drag is under way (a touch also raises a click) keeps its indicator.
+		if (isDragonDraggin) {
+			return;
+		}
 		isDragonDraggin = true;
 		currentShotIndicator = Instantiate (ShotIndicator) as GameObject;
 		currentShotIndicator.transform.parent = transform;

@@ -56,11 +56,11 @@ public class PlayerRampage : Player {
 		}
 
 		decayRate += DecayIncrease;
-		// The energy bar only receives the new decay rate once it reaches the 0.4 cap.
+		// The decay rate is capped at 0.4.
 		if (decayRate > 0.4f) {
 			decayRate = 0.4f;
-			myEnergyBar.SetDecayRate (decayRate);
 		}
+		myEnergyBar.SetDecayRate (decayRate);
 	}
 
 	/// <summary>

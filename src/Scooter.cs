@@ -19,7 +19,7 @@ public class Scooter : MonoBehaviour
 
     public delegate void DefaultAction();
     public static event DefaultAction OnCrash;
-    private bool crashed;
+    protected bool crashed;
     
     // Rendering Flash Logic
     private bool isFlashFinished;

@@ -13,7 +13,7 @@ public class SetActiveCharacter : MonoBehaviour
         {
             if (name == Characters[i].Name)
             { 
-                Vector3 v = new Vector3(transform.position.x, transform.position.z, -Characters[i].transform.position.z);
+                Vector3 v = new Vector3(transform.position.x, transform.position.y, -Characters[i].transform.position.z);
                 transform.position = v;
             }
         }

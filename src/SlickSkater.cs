@@ -35,7 +35,7 @@ public class SlickSkater : Player
       if (hit.collider.CompareTag("Jump"))
       {
         // Perform trick only if the skater has not yet jumped
-        if (vSpeed < 4f)
+        if (vSpeed < 3f)
         {
           AudioManager.Instance.PlayAudioClip(DeliveryAudioClip, 1f, 0.6f);
           vSpeed = 3f;

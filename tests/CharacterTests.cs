@@ -122,6 +122,14 @@ public class CharacterTests : GameTest
     Assert.Equal(0f, Energy);
     Assert.True(Player.GetComponent<Animator>().IsSet("Dance"));
     Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
+
+    // A tank where they stand gives another life, which runs out as any other.
+    Put(ObjectPools.CurrentObjectPool.EnergyPool, At + new Vector3(0f, 0.5f, 0f));
+    RunUntil(() => Energy > 0f, 30);
+    Bar.SetDecayRate(5f);
+    RunUntil(() => Energy <= 0f, 60);
+    Host.Run(2);
+    Assert.Equal(0f, Energy);
   }
 
   [Fact]
@@ -168,10 +176,11 @@ public class CharacterTests : GameTest
       if (frame != null) Assert.NotSame(frame, Player.GetComponent<MeshFilter>().sharedMesh);
       else Assert.NotEqual(leg, Pitch("FRLeg"));
 
-      float speed = Speed, energy = Energy;
+      float speed = Speed, energy = Energy, decay = Bar.DecayRate;
       Put(ObjectPools.CurrentObjectPool.ScooterPool, At + new Vector3(-1f, 0f, 3f));
       RunUntil(() => Speed > speed, 30);
       Assert.Equal(speed + 0.5f, Speed, 3);
+      Assert.Equal(decay + 0.02f, Bar.DecayRate, 3);
       Assert.True(Energy > energy);
       Assert.NotNull(Player.GetComponentInChildren<ParticleSystem>());
       if (frame != null) Assert.Equal("Goat Bash", Part("GoatHead").GetComponent<MeshFilter>().sharedMesh.name);
@@ -325,9 +334,12 @@ public class CharacterTests : GameTest
     System.Func<bool> onItsChain = () => Mathf.Abs(ball.position.x - At.x) < 0.2f && Mathf.Abs(ball.position.z - At.z - 2.1f) < 0.2f;
     RunUntil(() => At.z > 0.5f && onItsChain(), 600);
     Assert.Equal(1f, Time.timeScale);
+    // A touch on the car raises a click there too: one drag, one indicator.
+    Host.SetTouches(new Touch { position = Game.ScreenPoint(Player), phase = TouchPhase.Began });
     Host.Click(Game.ScreenPoint(Player));
     Host.Run(2);
-    Assert.Same(ball, Object.FindObjectOfType<ShotIndicator>().transform.parent);
+    Host.SetTouches();
+    Assert.Same(ball, Assert.Single(Object.FindObjectsOfType<ShotIndicator>()).transform.parent);
     Vector3 aim = Camera.main.WorldToViewportPoint(At + Vector3.right * 3f);
     Host.Release(new Vector2(aim.x * Screen.width, aim.y * Screen.height));
     Host.Run(2);

@@ -160,9 +160,13 @@ public class InterfaceTests : GameTest
   public void ServicesButtonsSignInWhenSignedOutAndOtherwiseShowTheScenesBoards()
   {
     StartIn("Delivery Dude");
-    Press("Leaderboards Button");
+    // A press that comes once signed in, before the metadata has arrived, shows nothing yet.
+    System.Action<string> early = _ => LeaderboardsAndAchievements.Instance.ShowLeaderboard();
+    Prime31.GPGManager.authenticationSucceededEvent += early;
+    try { Press("Leaderboards Button"); }
+    finally { Prime31.GPGManager.authenticationSucceededEvent -= early; }
     Assert.True(Prime31.PlayGameServices.isSignedIn());
-    Assert.DoesNotContain(Host.Printed, l => l.StartsWith("PlayGameServices: showing"));
+    Assert.DoesNotContain(Host.Printed, l => l.StartsWith("PlayGameServices: showing") || l.StartsWith("Exception"));
     Press("Leaderboards Button");
     Assert.Contains(Host.Printed, l => l.StartsWith("PlayGameServices: showing leaderboard Delivery Dude"));
     Press("Achievements Button");

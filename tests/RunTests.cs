@@ -169,11 +169,16 @@ public class RunTests : GameTest
     RunUntil(() => GameOver, 60);
     Assert.True(Camera.main.GetComponent<Grayscale>().enabled);
 
-    // A tank caught while the car rolls out gives another life; the next one ahead refills the bar.
+    // A tank caught while the car rolls out gives another life; the next one ahead refills the bar,
+    // and a box out when the energy ran out takes deliveries again when put back on the street.
     StartRun();
     ClearAhead();
+    GameObject stale = ObjectPools.CurrentObjectPool.DestinationBoxRight.GetPooledObject();
+    stale.transform.position = At + new Vector3(3f, 0.2f, 30f);
+    stale.SetActive(true);
     Bar.SetDecayRate(2f);
     RunUntil(() => Energy <= 0f, 60);
+    stale.SetActive(false);
     Bar.SetDecayRate(0.02f);
     GameObject spare = ObjectPools.CurrentObjectPool.EnergyPool.GetPooledObject();
     spare.transform.position = At + new Vector3(0f, 0.5f, 2.5f);
@@ -192,6 +197,10 @@ public class RunTests : GameTest
     RunUntil(() => (tank = Object.FindObjectsOfType<GasTank>().Where(t => t.transform.position.z > At.z + 12f).OrderBy(t => t.transform.position.z).FirstOrDefault()) != null, 120);
     SteerTo(tank.transform.position.x, () => { bool got = tank.transform.parent == Bar.transform; if (!got) energy = Energy; return got; });
     Assert.InRange(Energy - energy, 0.15f, 0.2f);
+    stale.SetActive(false);
+    stale.transform.position = new Vector3(At.x, 0.2f, At.z + 4f);
+    stale.SetActive(true);
+    RunUntil(() => !Field<bool>(Player.GetComponent<Player>(), "isDriving"), 60);
   }
 
   [Fact]

@@ -139,5 +139,18 @@ public class WorldTests : GameTest
     Assert.True(Field<Vector3>(bar, "energy").x < energy - 0.2f);
     Host.RunSeconds(0.2f);
     Assert.Same(own, look.sharedMaterial);
+
+    // A citizen knocked down walks as any other when the pool gives it out again.
+    GameObject citizen = Active("walkingCitizenPool").First();
+    citizen.transform.position = new Vector3(Player.transform.position.x, 0f, Player.transform.position.z + 3f);
+    RunUntil(() => Field<bool>(citizen.GetComponent<CitizenMovement>(), "crashed"), 60);
+    citizen.SetActive(false);
+    Vector3 start = new Vector3(0f, 0f, Player.transform.position.z + 30f);
+    citizen.transform.position = start;
+    citizen.transform.rotation = Quaternion.identity;
+    citizen.SetActive(true);
+    Host.RunSeconds(1f);
+    Assert.True(citizen.activeSelf);
+    Assert.InRange(Vector3.Distance(start, citizen.transform.position), 0f, 1.1f);
   }
 }
