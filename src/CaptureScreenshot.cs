@@ -46,7 +46,7 @@ public class CaptureScreenshot : MonoBehaviour
     texture.filterMode = FilterMode.Bilinear;
     Renderer rend = GetComponent<Renderer>();
     rend.material.mainTexture = texture;
-    float screenRatio = (float)Screen.height / (float)Screen.width;
+    float screenRatio = (float)Screen.height / Screen.width;
     // The screenshot is scaled on x by height over width, then shifted by 0.215.
     rend.material.mainTextureScale = new Vector2(screenRatio, 1f);
     rend.material.mainTextureOffset = new Vector2(0.215f, 0f);

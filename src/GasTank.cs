@@ -88,7 +88,7 @@ public class GasTank : MonoBehaviour
         transform.localPosition = Vector3.zero;
 
         // The pop effect goes under the bar so that it moves along with it.
-        GameObject clone = Instantiate(EnergyPop, transform.position, transform.rotation) as GameObject;
+        GameObject clone = Instantiate(EnergyPop, transform.position, transform.rotation);
         clone.transform.parent = energyBar.transform;
         clone.transform.rotation = Quaternion.Euler(new Vector3(-90.0f, 0.0f, 0.0f));
 

@@ -34,7 +34,7 @@ public class OnCrashParticleEmitter : MonoBehaviour {
 	void InstantiateParticles(){
 		// Crash events raised during invincibility produce no particles.
 		if (!isActive) {
-			GameObject partcilesGO = Instantiate (Particles, transform.position, transform.rotation)as GameObject;
+			GameObject partcilesGO = Instantiate (Particles, transform.position, transform.rotation);
 			partcilesGO.transform.parent = transform;
 		}
 	}

@@ -99,7 +99,7 @@ public class PlayerFling : MonoBehaviour {
 			return;
 		}
 		isDragonDraggin = true;
-		currentShotIndicator = Instantiate (ShotIndicator) as GameObject;
+		currentShotIndicator = Instantiate (ShotIndicator);
 		currentShotIndicator.transform.parent = transform;
 	}
 }

@@ -20,7 +20,7 @@ public class PlayerRampageBashParticles : MonoBehaviour {
 	}
 
 	void InstantiateEnergyPop () {
-		GameObject go = Instantiate (EnergyPop, transform.position, Quaternion.Euler ( -90f, 0f, 0f)) as GameObject;
+		GameObject go = Instantiate (EnergyPop, transform.position, Quaternion.Euler ( -90f, 0f, 0f));
 		go.transform.parent = transform;
 	}
 }

@@ -4,10 +4,9 @@ public class SpawnCharacterModel : MonoBehaviour
 {
     void Awake()
     {
-        GameObject model;
-        model = Instantiate(transform.parent.parent.parent.GetComponent<UserInterfaceCamera>().CharacterModel, transform.position, transform.rotation) as GameObject;
+        GameObject model = Instantiate(transform.parent.parent.parent.GetComponent<UserInterfaceCamera>().CharacterModel, transform.position, transform.rotation);
         model.transform.parent = transform;
         model.transform.localScale = Vector3.one;
-        model.layer = transform.gameObject.layer;
+        model.layer = gameObject.layer;
     }    
 }

@@ -67,12 +67,12 @@ public class TotalHearts : MonoBehaviour
     if (amount > 1)
     {
       AudioManager.Instance.PlayAudioClip(LargeHeartPickupAudioClip, 1f, 0.6f);
-      GameObject heartEffect = Instantiate(HeartLargeUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation) as GameObject;
+      Instantiate(HeartLargeUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation);
     }
     else
     {
       AudioManager.Instance.PlayAudioClip(HeartPickupAudioClip, 1f, 0.6f);
-      GameObject heartEffect = Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation) as GameObject;
+      Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation);
     }
     totalHearts += amount;
     totalHeartsDisplay = totalHearts;
@@ -85,7 +85,7 @@ public class TotalHearts : MonoBehaviour
   public void PurchaseCharacter(int cost)
   {
     AudioManager.Instance.PlayAudioClip(HeartPickupAudioClip, 1f, 0.6f);
-    GameObject heartEffect = Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation) as GameObject;
+    Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation);
     totalHearts -= cost;
     totalHeartsDisplay = totalHearts;
     PlayerPrefs.SetInt("TotalHearts", totalHearts);
@@ -99,12 +99,12 @@ public class TotalHearts : MonoBehaviour
     if (numHearts > 1)
     {
       AudioManager.Instance.PlayAudioClip(LargeHeartPickupAudioClip, 1f, 0.6f);
-      GameObject heartEffect = Instantiate(HeartLargeUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation) as GameObject;
+      Instantiate(HeartLargeUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation);
     }
     else
     {
       AudioManager.Instance.PlayAudioClip(HeartPickupAudioClip, 1f, 0.6f);
-      GameObject heartEffect = Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation) as GameObject;
+      Instantiate(HeartUIEffect, HeartUIEffectLocation.position, HeartUIEffectLocation.rotation);
     }
     totalHeartsDisplay += numHearts;
     myTextMesh.text = totalHeartsDisplay.ToString();
