@@ -27,7 +27,7 @@ public class CitizenCyclo : CitizenDestination
         }
         else
         {
-            ExitTaxi();
+            ExitCyclo();
         }
     }
 
@@ -77,7 +77,7 @@ public class CitizenCyclo : CitizenDestination
         transform.localEulerAngles = destinationEulerAngles;
     }
 
-    private void ExitTaxi()
+    private void ExitCyclo()
     {
         // Check which side of the player the citizen is. Move the citizen off left or right accordingly.
         bool isLeftOfPlayer = transform.position.x < 0;

@@ -34,8 +34,8 @@ public class OnCrashParticleEmitter : MonoBehaviour {
 	void InstantiateParticles(){
 		// Crash events raised during invincibility produce no particles.
 		if (!isActive) {
-			GameObject partcilesGO = Instantiate (Particles, transform.position, transform.rotation);
-			partcilesGO.transform.parent = transform;
+			GameObject particlesGO = Instantiate (Particles, transform.position, transform.rotation);
+			particlesGO.transform.parent = transform;
 		}
 	}
 

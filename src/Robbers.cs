@@ -49,13 +49,13 @@ public class Robbers : AIDriver
                 AudioManager.Instance.PlayAudioClip(playerHitAudioClip, 1f, 0.6f);
 
                 // Spawn a heart
-                GameObject banana = ObjectPools.CurrentObjectPool.HeartPool.GetPooledObject();
+                GameObject heart = ObjectPools.CurrentObjectPool.HeartPool.GetPooledObject();
                 // The pool may be empty; the hit still counts without a heart.
-                if (banana != null)
+                if (heart != null)
                 {
-                    banana.transform.position = transform.position + transform.up;
-                    banana.transform.rotation = Quaternion.Euler(0, 90, 0);
-                    banana.SetActive(true);
+                    heart.transform.position = transform.position + transform.up;
+                    heart.transform.rotation = Quaternion.Euler(0, 90, 0);
+                    heart.SetActive(true);
                 }
 
                 // Moves only the stored position; Update applies it to the transform.

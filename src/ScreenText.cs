@@ -49,7 +49,7 @@ public class ScreenText : MonoBehaviour
 
 		transform.localPosition = localPosition;
 
-		StartCoroutine(SlideInAndOutOut());
+		StartCoroutine(SlideInAndOut());
 	}
 
 	public void SetText(string text)
@@ -84,7 +84,7 @@ public class ScreenText : MonoBehaviour
 	/// Each step waits two seconds; the second slide overwrites the shared destination used by the
 	/// first.
 	/// </summary>
-	IEnumerator SlideInAndOutOut()
+	IEnumerator SlideInAndOut()
 	{
 		StartCoroutine(TransitionToDestination());
 
