@@ -16,8 +16,7 @@ public class GameOverButton : MonoBehaviour
 	public void ButtonPress()
 	{
 		// Resets to the rest scale first so a press during a running squash starts from full size.
-		Vector3 newScale = defaultScale;
-		transform.localScale = newScale;
+		transform.localScale = defaultScale;
 
 		StartCoroutine(ButtonPressRoutine());
 	}

@@ -10,10 +10,8 @@ public class PassengerSelector : MonoBehaviour
 
   void OnEnable()
   {
-    int _rng = Random.Range(0, 3);
-
-    // Only spawn the rider if it's 0
-    if (_rng != 0)
+    // Only spawn the rider on a roll of 0
+    if (Random.Range(0, 3) != 0)
       return;
 
     // Request a passenger from the pool
