@@ -242,14 +242,23 @@ public class CharacterTests : GameTest
     Assert.StartsWith("Crash Flash", Part("Body").GetComponent<Renderer>().material.name);
 
     // A tank caught while rolling out would give another life and call the chase off.
+    // The police's hits run the energy out and wreck the car.
     ClearAhead();
-    Bar.SetDecayRate(5f);
-    RunUntil(() => Energy <= 0f, 60);
+    EnergyBar bar = Bar;
+    RunUntil(() => Field<Vector3>(bar, "energy").x <= 0f, 300);
+    Assert.False(Player.GetComponent<Rigidbody>().isKinematic);
     Vector3 end = At;
     Host.RunSeconds(1f);
     Assert.True(Vector3.Distance(police.transform.position, end) > 1f);
     Host.RunSeconds(1.2f);
     Assert.True(Vector3.Distance(police.transform.position, end) < 0.1f);
+
+    // The wreck comes to rest, and no heart is dropped after the tally has put them all away.
+    Host.RunSeconds(3f);
+    Vector3 rest = At;
+    Host.RunSeconds(10f);
+    Assert.True(Vector3.Distance(rest, At) < 0.01f);
+    Assert.DoesNotContain(Host.Printed, l => l.StartsWith("Exception"));
   }
 
   [Fact]

@@ -152,6 +152,8 @@ namespace UnityEngine
   {
     public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
     public const int DefaultRaycastLayers = -5;
+    /// <summary>The default material's friction, which slows a body sliding on a solid.</summary>
+    const float Friction = 0.6f;
     static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
     internal static void Reset() { touching.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
@@ -199,7 +201,7 @@ namespace UnityEngine
           if (joint != null) { joint.Hold(body, dt); continue; }
           float y = body.transform.position.y;
           body.Integrate(dt);
-          if (!body.isKinematic && body.velocity.y < 0f) Land(body, y - body.transform.position.y, statics ?? (statics = Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList()));
+          if (!body.isKinematic && body.velocity.y < 0f) Land(body, y - body.transform.position.y, dt, statics ?? (statics = Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList()));
         }
 
       List<Collider> all = Colliders().ToList();
@@ -234,8 +236,9 @@ namespace UnityEngine
       touching = now;
     }
 
-    /// <summary>Resting contact: a falling body whose solid collider crossed the top of a static solid collider this step stays on it.</summary>
-    static void Land(Rigidbody body, float drop, List<Collider> statics)
+    /// <summary>Resting contact: a falling body whose solid collider crossed the top of a static solid collider this step stays on it,
+    /// and friction slows its slide on it until it stops.</summary>
+    static void Land(Rigidbody body, float drop, float dt, List<Collider> statics)
     {
       foreach (Collider own in body.GetComponents<Collider>())
       {
@@ -246,7 +249,7 @@ namespace UnityEngine
           Bounds g = c.bounds;
           if (b.min.y > g.max.y || b.min.y + drop < g.max.y - 1e-4f || b.max.x <= g.min.x || b.min.x >= g.max.x || b.max.z <= g.min.z || b.min.z >= g.max.z) continue;
           body.transform.position += Vector3.up * (g.max.y - b.min.y);
-          body.velocity = new Vector3(body.velocity.x, 0f, body.velocity.z);
+          body.velocity = Vector3.MoveTowards(new Vector3(body.velocity.x, 0f, body.velocity.z), Vector3.zero, Friction * gravity.magnitude * dt);
           return;
         }
       }
